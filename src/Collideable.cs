@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameController;
+using static GameController;
 
 /// <summary>
 /// Base for every object that reacts to triggers here: bricks, walls and, by tag, the paddle and

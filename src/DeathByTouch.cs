@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameController;
+using static GameController;
 
 /// <summary>
 /// Kill zone. Each ball is reported to ControlStation before it is destroyed, and power-ups reset

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameController;
+using static GameController;
 
 /// <summary>
 /// One-hit brick that explodes. Hit always calls Boom whatever the damage. DestroyBrick only lights

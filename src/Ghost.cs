@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameController;
+using static GameController;
 
 /// <summary>
 /// Brick that takes two hits. At 1 hp it moves to the Table sorting layer, and Zap puts it straight

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameController;
+using static GameController;
 
 /// <summary>
 /// Ignores all damage until destroyable is set, either by Zap or by a penetrating non-fire ball.

@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameController;
+using static GameController;
 
 /// <summary>
 /// Until it is zapped, the first hit spends its single hp and swaps the sprite to indesYellow, and

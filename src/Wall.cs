@@ -1,5 +1,5 @@
 using UnityEngine;
-using GameController;
+using static GameController;
 
 // class controls all the walls in the scene. They are native (white) and colored (sprays)
 public class Wall : Collideable 
