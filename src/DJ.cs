@@ -78,9 +78,9 @@ public class DJ : MonoBehaviour
 		if (isMusicOn && isSFXOn) {
 			AllSound.TransitionTo (.01f);
 		} else if (isMusicOn) {
-			MusicMuted.TransitionTo (.01f);
-		} else if (isSFXOn) {
 			SfxMuted.TransitionTo (.01f);
+		} else if (isSFXOn) {
+			MusicMuted.TransitionTo (.01f);
 		} else {
 			AllMuted.TransitionTo (.01f);
 		}

@@ -138,7 +138,7 @@ public class GemVideoFetcher : MonoBehaviour {
 		int Timestamp = UTC.Hour * 3600 + UTC.Minute * 60 + UTC.Second;
 
 		int RemainingTimeStamp;
-		if (Timestamp > DesignatedTimeStamp) {
+		if (Timestamp >= DesignatedTimeStamp) {
 			// Counts down 8 hours (28800 s) from the cycle start time of day; starting at 10:00,
 			// at 12:00 it shows 6h 0m.
 			RemainingTimeStamp = 28800 - (Timestamp - DesignatedTimeStamp);
