@@ -1165,6 +1165,7 @@ public void FallBricks(){
 	/// [50,40,35,30,20].
 	/// </summary>
 	public void AddScore (int score){
+		RefreshTime ();
 		int[] allTime = new int[5];
 		int[] weekly = new int[5];
 		int[] daily = new int[5];

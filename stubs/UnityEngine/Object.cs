@@ -122,7 +122,7 @@ namespace UnityEngine
 			for (Type type = source.GetType(); type != typeof(Component); type = type.BaseType) {
 				bool engineType = type.Assembly == typeof(Object).Assembly;
 				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					bool serialized = (field.IsPublic || field.IsDefined(typeof(SerializeField), false)) && !field.IsNotSerialized;
+					bool serialized = (field.IsPublic || field.IsDefined(typeof(SerializeField), false)) && !field.IsDefined(typeof(NonSerializedAttribute), false);
 					if (engineType || serialized)
 						field.SetValue(target, Remap(field.GetValue(source), map));
 				}
