@@ -266,7 +266,7 @@ public class Player
 		foreach (GameObject ball in balls) {
 			BallControl control = ball.GetComponent<BallControl>();
 			Vector2 velocity = ball.GetComponent<Rigidbody2D>().velocity;
-			string state = control.speed == 0 ? "held" : "moving " + velocity;
+			string state = control.speed != 0 ? "moving " + velocity : (Resting(ball, paddles) ? "held" : "stopped");
 			if (control.fireBall)
 				state += ", fire ball";
 			else if (control.penet)
@@ -285,6 +285,19 @@ public class Player
 				icons++;
 		}
 		screen.AppendLine("  Lives: " + scene.controller.GetLife() + " (life icons shown: " + icons + ")");
+	}
+
+	/// <summary>
+	/// A still ball just above a paddle is held on it.
+	/// </summary>
+	static bool Resting(GameObject ball, GameObject[] paddles)
+	{
+		foreach (GameObject paddle in paddles) {
+			Vector3 offset = ball.transform.position - paddle.transform.position;
+			if (offset.y > 0 && offset.y < 2 && Math.Abs(offset.x) <= paddle.GetComponent<BoxCollider2D>().bounds.size.x / 2)
+				return true;
+		}
+		return false;
 	}
 
 	static string Row(char[,] grid, int row)

@@ -77,6 +77,59 @@ public class Game : IDisposable
 		return Bricks().Find(b => GameScene.Legend[b.GetComponent<BrickType>().type] == kind);
 	}
 
+	/// <summary>
+	/// The brick at a cell of the level's grid, or null.
+	/// </summary>
+	public Collideable At(int row, int column)
+	{
+		return Bricks().Find(b => Mathf.Round(b.transform.localPosition.x) == Mathf.Round(-25.5f + 2.5f * column)
+			&& Mathf.Round(b.transform.localPosition.y - 0.5f) == 16 - row);
+	}
+
+	/// <summary>
+	/// Hits each brick that stands unlit, one a frame, as hard as a penetrating ball, until the
+	/// level is cleared.
+	/// </summary>
+	public void HitAll()
+	{
+		foreach (Collideable brick in Bricks()) {
+			if (brick != null && brick.GetComponent<BoxCollider2D>() != null && !Controller.LevelClearPanel.activeSelf) {
+				brick.Hit(3);
+				Do("wait 0.02");
+			}
+		}
+	}
+
+	/// <summary>
+	/// Lets a power-up fall onto the paddle from just above it.
+	/// </summary>
+	public string Catch(int code)
+	{
+		UnityEngine.Object.Instantiate(Controller.Powers[code], Paddle.transform.position + new Vector3(0, 1.5f, 0), Quaternion.identity);
+		return Do("wait 0.5");
+	}
+
+	/// <summary>
+	/// Sends the ball into the kill zone.
+	/// </summary>
+	public string LoseBall()
+	{
+		Throw(new Vector3(10, -17, 0), 0, -10);
+		return Do("wait 0.2");
+	}
+
+	/// <summary>
+	/// Loses balls one after another, each once the next has come.
+	/// </summary>
+	public string LoseBalls(int count)
+	{
+		for (int i = 0; i < count; i++) {
+			LoseBall();
+			Do("wait 2");
+		}
+		return player.Screen();
+	}
+
 	public BallControl Ball { get { return GameObject.FindGameObjectWithTag("Ball").GetComponent<BallControl>(); } }
 
 	public GameObject Paddle { get { return GameObject.FindGameObjectWithTag("Paddle"); } }
@@ -90,6 +143,7 @@ public class Game : IDisposable
 		ball.transform.position = from;
 		ball.speed = ball.getOldSpeed();
 		ball.ChangeDirection(x, y);
+		ball.GetComponent<Rigidbody2D>().velocity = new Vector2(x, y) * ball.speed;
 	}
 
 	public void Dispose()
