@@ -283,13 +283,19 @@ public class MenuTests
 		using (Game game = new Game()) {
 			string log = Printed(true, () => {
 				game.Start(true);
-				game.Do("click Gem Video", "click Collect", "click World No. 1", "click Level 1", "wait 1", "click Pause", "click Continue", "key escape");
+				game.Do("click Gem Video", "click Collect", "click World No. 1", "click Level 1", "wait 1", "click Pause", "click Continue");
+				game.HitAll();
+				game.Do("click Next", "wait 2");
+				game.LoseBalls(3);
+				game.Do("click No Thanks", "click Give Up", "touch 100", "key escape");
 			});
 			Assert.Contains("[analytics] session started", log);
 			Assert.Contains("category=Rewarded Video action=From Menu Gem Button", log);
 			Assert.Contains("category=Rewarded Video action=Button Pressed", log);
 			Assert.Contains("category=Rewarded Video action=Finished Video", log);
 			Assert.Contains("category=Pause action=Game Paused", log);
+			Assert.Contains("category=Level Finish action=Success label=Level 1 Success", log);
+			Assert.Contains("category=Level Finish action=GameOver label=Level 2 Gameover", log);
 			Assert.Contains("category=Interstitial Static action=Shown", log);
 		}
 	}
