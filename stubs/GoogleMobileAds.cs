@@ -25,7 +25,10 @@ namespace GoogleMobileAds.Api
 
 		public event EventHandler<EventArgs> OnAdLoaded;
 		public event EventHandler<EventArgs> OnAdClosed;
+		// Raised when a click on the ad leaves the app; nobody clicks an ad here.
+#pragma warning disable CS0067
 		public event EventHandler<EventArgs> OnAdLeavingApplication;
+#pragma warning restore CS0067
 
 		public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
 
