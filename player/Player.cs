@@ -73,6 +73,9 @@ public class Player
 	{
 		string command = line.Split(' ')[0];
 		string argument = line.Substring(command.Length).Trim();
+		float number;
+		if ((command == "touch" || command == "drag" || command == "wait") && !float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+			return Say("(" + command + " takes a number)");
 		switch (command) {
 		case "click":
 			List<Button> buttons = ActiveButtons().FindAll(b => b.name == argument);
@@ -125,7 +128,7 @@ public class Player
 
 	static float Number(string text)
 	{
-		return float.Parse(text, CultureInfo.InvariantCulture);
+		return float.Parse(text, NumberStyles.Float, CultureInfo.InvariantCulture);
 	}
 
 	void Frame(TouchPhase phase, Action inputEvents)

@@ -1,6 +1,7 @@
 // Stand-in for the Chartboost SDK's rewarded videos (ChartboostSDK): no ad network here. A video is
-// cached when asked; shown, it plays to the end, gives its reward and closes, and must be cached
-// again. A test may set noFill so that every cache fails.
+// cached when asked; shown, it plays to the end, gives its reward and closes, and is used up: the
+// next one is cached again, by the SDK itself as its automatic caching does. A test may set noFill
+// so that every cache fails.
 using System;
 using System.Collections.Generic;
 
@@ -48,6 +49,7 @@ namespace ChartboostSDK
 				didCompleteRewardedVideo(location, 1);
 			if (didCloseRewardedVideo != null)
 				didCloseRewardedVideo(location);
+			cacheRewardedVideo(location);
 		}
 
 		internal static void Reset()

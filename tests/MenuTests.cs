@@ -188,7 +188,7 @@ public class MenuTests
 			Assert.InRange(gems, 12, 13);
 			Assert.Contains("GemCount:  x " + gems, won);
 			Assert.Contains("GemWin" + (gems - 10) + ": +" + (gems - 10) + " gems", won);
-			game.Do("click Collect", "click Gem Video", "click Gem Video", "click Collect", "click Gem Video", "click Gem Video", "click Collect");
+			game.Do("click Collect", "click Gem Video", "click Collect", "click Gem Video", "click Collect");
 			Assert.Equal(3, PlayerPrefs.GetInt("CycleWatched"));
 			gems = game.Controller.GetGems();
 			string refused = game.Do("click Gem Video", "wait 1");
@@ -209,7 +209,7 @@ public class MenuTests
 			game.Saved();
 			game.Start();
 			Chartboost.noFill = true;
-			Assert.Contains("[Gem Video (video available, dimmed)]", game.Do("click Gem Video", "click Gem Video"));
+			Assert.Contains("[Gem Video (video available, dimmed)]", game.Do("click Gem Video"));
 		}
 	}
 
