@@ -57,12 +57,14 @@ public class GameScene
 		camera.orthographicSize = 15;
 		CameraResize cameraResize = cameraObject.AddComponent<CameraResize>();
 		cameraObject.AddComponent<CameraAdjustment>();
-		MakeWall("Left Wall", "Border", new Vector3(-23.5f, 0, 0), new Vector3(1, 40, 1));
-		MakeWall("Right Wall", "Border", new Vector3(23.5f, 0, 0), new Vector3(1, 40, 1));
-		MakeWall("Top Wall", "NBorder", new Vector3(0, 17.5f, 0), new Vector3(46, 1, 1));
+		// The paddle keeps within the top wall's scale (46 wide); the side walls stand a ball's width
+		// further out, and the top wall's collider reaches them.
+		MakeWall("Left Wall", "Border", new Vector3(-24.5f, 0, 0), new Vector3(1, 40, 1));
+		MakeWall("Right Wall", "Border", new Vector3(24.5f, 0, 0), new Vector3(1, 40, 1));
+		MakeWall("Top Wall", "NBorder", new Vector3(0, 17.5f, 0), new Vector3(46, 1, 1)).GetComponent<BoxCollider2D>().size = new Vector2(48 / 46f, 1);
 		GameObject killZone = new GameObject("Kill Zone");
 		killZone.transform.position = new Vector3(0, -19.5f, 0);
-		killZone.transform.localScale = new Vector3(45.9f, 2, 1);
+		killZone.transform.localScale = new Vector3(47.9f, 2, 1);
 		killZone.AddComponent<BoxCollider2D>();
 		// A resting body, so that the falling power-ups, which have none, trigger it.
 		killZone.AddComponent<Rigidbody2D>();
@@ -120,7 +122,7 @@ public class GameScene
 		background.sprite = changer.BackGroundArt[6];
 	}
 
-	static void MakeWall(string name, string tag, Vector3 position, Vector3 scale)
+	static GameObject MakeWall(string name, string tag, Vector3 position, Vector3 scale)
 	{
 		GameObject wall = new GameObject(name);
 		wall.tag = tag;
@@ -128,6 +130,7 @@ public class GameScene
 		wall.transform.localScale = scale;
 		wall.AddComponent<BoxCollider2D>();
 		wall.AddComponent<Wall>();
+		return wall;
 	}
 
 	void MakeCanvas(CameraResize cameraResize)
