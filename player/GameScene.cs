@@ -27,7 +27,7 @@ public class GameScene
 	public DJ dj;
 	public AdHandler ads;
 	public SpriteRenderer background;
-	public GameObject canvas, worlds, blackBack, touchArea, pausePanel, highScores, gemWin;
+	public GameObject canvas, worlds, blackBack, touchArea, highScores;
 	public BorderResizer[] borders;
 	public readonly GameObject[] chapters = new GameObject[3];
 	public readonly List<GameObject> panels = new List<GameObject>();
@@ -194,7 +194,7 @@ public class GameScene
 		blackBack.AddComponent<Image>();
 		fetcher.BlackBack = blackBack;
 		controller.BlackBack = blackBack;
-		gemWin = Panel("GemWin", canvas);
+		GameObject gemWin = Panel("GemWin", canvas);
 		Label("GemWinText", gemWin, "Gems for you!");
 		fetcher.GemWin = gemWin;
 		fetcher.GemWin2 = Label("GemWin2", gemWin, "+2 gems", false).gameObject;
@@ -272,7 +272,7 @@ public class GameScene
 		pauseButton.SetActive(false);
 		panels.Add(pauseButton);
 		controller.PauseButton = pauseButton;
-		pausePanel = Panel("PausePanel", canvas);
+		GameObject pausePanel = Panel("PausePanel", canvas);
 		Label("PausedText", pausePanel, "Paused");
 		MakeButton("Continue", pausePanel, pauser.ContinueGame, Show(pausePanel, false), Show(pauseButton, true));
 		pauseButton.GetComponent<Button>().onClick.AddListener(pauser.StopGame);

@@ -73,27 +73,25 @@ public class Player
 	{
 		string command = line.Split(' ')[0];
 		string argument = line.Substring(command.Length).Trim();
-		float number;
+		float number = 0;
 		if ((command == "touch" || command == "drag" || command == "wait") && !float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
 			return Say("(" + command + " takes a number)");
 		switch (command) {
 		case "click":
 			List<Button> buttons = ActiveButtons().FindAll(b => b.name == argument);
-			if (buttons.Count == 0) {
-				Console.WriteLine("(no active button named \"" + argument + "\")");
-				return true;
-			}
+			if (buttons.Count == 0)
+				return Say("(no active button named \"" + argument + "\")");
 			Frame(TouchPhase.Stationary, () => buttons[0].onClick.Invoke());
 			break;
 		case "touch":
-			finger = new Vector2(Number(argument), UnityEngine.Screen.height / 2f);
+			finger = new Vector2(number, UnityEngine.Screen.height / 2f);
 			fingerDown = true;
 			Frame(TouchPhase.Began, () => Pointer<IPointerDownHandler>(h => h.OnPointerDown(Data())));
 			break;
 		case "drag":
 			if (!fingerDown)
 				return Say("(touch first)");
-			finger.x += Number(argument);
+			finger.x += number;
 			Frame(TouchPhase.Moved, () => Pointer<IDragHandler>(h => h.OnDrag(Data())));
 			break;
 		case "release":
@@ -103,7 +101,7 @@ public class Player
 			fingerDown = false;
 			break;
 		case "wait":
-			int frames = (int)Math.Round(Number(argument) / Time.deltaTime);
+			int frames = (int)Math.Round(number / Time.deltaTime);
 			for (int i = 0; i < frames && !Engine.QuitRequested; i++)
 				Frame(TouchPhase.Stationary, null);
 			break;
@@ -124,11 +122,6 @@ public class Player
 	{
 		Console.WriteLine(text);
 		return true;
-	}
-
-	static float Number(string text)
-	{
-		return float.Parse(text, NumberStyles.Float, CultureInfo.InvariantCulture);
 	}
 
 	void Frame(TouchPhase phase, Action inputEvents)

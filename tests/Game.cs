@@ -146,6 +146,28 @@ public class Game : IDisposable
 		ball.GetComponent<Rigidbody2D>().velocity = new Vector2(x, y) * ball.speed;
 	}
 
+	/// <summary>
+	/// What the stand-ins and the player write to the screen (stdout) or the log (stderr) meanwhile.
+	/// </summary>
+	public static string Printed(bool log, Action action)
+	{
+		TextWriter before = log ? Console.Error : Console.Out;
+		StringWriter printed = new StringWriter();
+		if (log)
+			Console.SetError(printed);
+		else
+			Console.SetOut(printed);
+		try {
+			action();
+		} finally {
+			if (log)
+				Console.SetError(before);
+			else
+				Console.SetOut(before);
+		}
+		return printed.ToString();
+	}
+
 	public void Dispose()
 	{
 		Engine.Reset();

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using ChartboostSDK;
 using UnityEngine;
 using UnityEngine.Audio;
@@ -8,28 +7,6 @@ using Xunit;
 public class MenuTests
 {
 	static int Today { get { return DateTime.UtcNow.Year * 365 + DateTime.UtcNow.DayOfYear; } }
-
-	/// <summary>
-	/// What the stand-ins and the player write to the screen (stdout) or the log (stderr) meanwhile.
-	/// </summary>
-	static string Printed(bool log, Action action)
-	{
-		TextWriter before = log ? Console.Error : Console.Out;
-		StringWriter printed = new StringWriter();
-		if (log)
-			Console.SetError(printed);
-		else
-			Console.SetOut(printed);
-		try {
-			action();
-		} finally {
-			if (log)
-				Console.SetError(before);
-			else
-				Console.SetOut(before);
-		}
-		return printed.ToString();
-	}
 
 	[Fact]
 	public void FirstStartSavesTheDefaultsAndARestartKeepsThem()
@@ -218,7 +195,7 @@ public class MenuTests
 	{
 		using (Game game = new Game()) {
 			game.Start();
-			string screen = Printed(false, () => game.Do("key escape"));
+			string screen = Game.Printed(false, () => game.Do("key escape"));
 			Assert.Contains("[interstitial ad interstitial-unit shown and closed]", screen);
 			Assert.True(Engine.QuitRequested);
 		}
@@ -245,7 +222,7 @@ public class MenuTests
 	{
 		using (Game game = new Game()) {
 			game.Start();
-			string screen = Printed(false, () => {
+			string screen = Game.Printed(false, () => {
 				for (int i = 0; i < 20; i++) {
 					game.Controller.ReturnMainMenu();
 					game.player.scene.ads.RearmInterstitial();
@@ -260,7 +237,7 @@ public class MenuTests
 	{
 		using (Game game = new Game()) {
 			game.Start();
-			Assert.Contains("[the browser opens https://www.facebook.com/", Printed(false, () => game.Do("click Facebook")));
+			Assert.Contains("[the browser opens https://www.facebook.com/", Game.Printed(false, () => game.Do("click Facebook")));
 		}
 	}
 
@@ -281,7 +258,7 @@ public class MenuTests
 	public void TheLaunchVersionSendsItsEvents()
 	{
 		using (Game game = new Game()) {
-			string log = Printed(true, () => {
+			string log = Game.Printed(true, () => {
 				game.Start(true);
 				game.Do("click Gem Video", "click Collect", "click World No. 1", "click Level 1", "wait 1", "click Pause", "click Continue");
 				game.HitAll();

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -135,13 +133,8 @@ public class RunTests
 			ads.InstantiateAdmobFields();
 			string shown = "";
 			for (int level = 1; level <= 40; level++) {
-				StringWriter screen = new StringWriter();
-				TextWriter before = Console.Out;
-				Console.SetOut(screen);
-				ads.NextLevel(level);
-				Console.SetOut(before);
+				shown += Game.Printed(false, () => ads.NextLevel(level)).Length > 0 ? "x" : ".";
 				ads.RearmInterstitial();
-				shown += screen.ToString().Length > 0 ? "x" : ".";
 			}
 			Assert.StartsWith("...", shown);
 			Assert.DoesNotContain("xx", shown);

@@ -119,14 +119,18 @@ namespace UnityEngine
 			}
 		}
 
+		static void Disable(Component component)
+		{
+			if (component.enableCalled) {
+				component.enableCalled = false;
+				Send(component as MonoBehaviour, "OnDisable", null);
+			}
+		}
+
 		internal static void Deactivate(GameObject go)
 		{
-			foreach (Component component in go.components.ToArray()) {
-				if (component.enableCalled) {
-					component.enableCalled = false;
-					Send(component as MonoBehaviour, "OnDisable", null);
-				}
-			}
+			foreach (Component component in go.components.ToArray())
+				Disable(component);
 			foreach (Transform child in go.transform.children.ToArray()) {
 				if (child.gameObject.activeSelf)
 					Deactivate(child.gameObject);
@@ -149,10 +153,7 @@ namespace UnityEngine
 				return;
 			Component component = obj as Component;
 			if (component != null) {
-				if (component.enableCalled) {
-					component.enableCalled = false;
-					Send(component as MonoBehaviour, "OnDisable", null);
-				}
+				Disable(component);
 				component.destroyed = true;
 				component.gameObject.components.Remove(component);
 				Unregister(component);
@@ -214,8 +215,9 @@ namespace UnityEngine
 					Send(script, "Update", null);
 			}
 			time += Time.deltaTime;
-			List<KeyValuePair<Object, float>> due = destroys.FindAll(d => d.Value <= time + 0.0001f);
-			destroys.RemoveAll(d => d.Value <= time + 0.0001f);
+			Predicate<KeyValuePair<Object, float>> isDue = d => d.Value <= time + 0.0001f;
+			List<KeyValuePair<Object, float>> due = destroys.FindAll(isDue);
+			destroys.RemoveAll(isDue);
 			foreach (KeyValuePair<Object, float> d in due)
 				DestroyNow(d.Key);
 			Screen.Apply();
