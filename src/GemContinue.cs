@@ -9,6 +9,7 @@ public class GemContinue : MonoBehaviour {
 		// Spends five gems; a result of zero is treated as failure and ends the game instead of
 		// continuing.
 		int i = gs.DeltaGems (-5);
+		GemCountRenamer.GemCount.ReCalibrate ();
 		if (i == 0) {
 			gs.GameOver ();		
 		} else {

@@ -213,10 +213,12 @@ public class PaddleCollider : MonoBehaviour {
 				PowerUpDrops.PowerHouse.warp (-1);
 			} else if (code == 21) {
 				GameController.ControlStation.DeltaGems (1);
+				GemCountRenamer.GemCount.ReCalibrate ();
 				audioS.clip = Money;
 				audioS.Play();
 			} else if (code == 22) {
 				GameController.ControlStation.DeltaGems (5);
+				GemCountRenamer.GemCount.ReCalibrate ();
 				audioS.clip = Money;
 				audioS.Play();
 			} else {

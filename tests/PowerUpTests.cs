@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class PowerUpTests
@@ -143,8 +144,10 @@ public class PowerUpTests
 			Assert.Contains("Paddle at", game.Do("wait 1.5"));
 			game.Catch(21);
 			Assert.Equal(11, game.Controller.GetGems());
+			Assert.Equal(" x 11", GemCountRenamer.GemCount.GetComponent<Text>().text);
 			game.Catch(22);
 			Assert.Equal(16, game.Controller.GetGems());
+			Assert.Equal(" x 16", GemCountRenamer.GemCount.GetComponent<Text>().text);
 			string warped = game.Catch(20);
 			Assert.Contains("Panels: BlackBack, LevelClearPanel", warped);
 			Assert.Contains("ScoreText: Score: 250", warped);

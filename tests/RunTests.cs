@@ -52,7 +52,9 @@ public class RunTests
 			Assert.Equal(8, game.Controller.getAllTime()[0]);
 			Assert.Equal(8, game.Controller.getDaily()[0]);
 			Assert.Equal(0, PlayerPrefs.GetInt("LeftOff"));
-			Assert.Contains("Panels: MainMenu, Chapter 1", game.Do("touch 300"));
+			string menu = game.Do("touch 300");
+			Assert.Contains("Panels: MainMenu, Chapter 1", menu);
+			Assert.Contains("GemCount:  x 5", menu);
 		}
 	}
 
