@@ -27,6 +27,12 @@ public class Pauser : MonoBehaviour {
 
 	public void StopGame()
 	{
+		// A resume still waiting out its delay is finished first, so the speeds and the laser state
+		// that it restores are saved again and not lost.
+		if (startTimer) {
+			time = 1f;
+			Update ();
+		}
 		GameController.ControlStation.inTheGame = false;
 		if (GameController.ControlStation.isLaunchVersion) {
 			GoogleAnalyticsV3.instance.LogEvent (new EventHitBuilder ().SetEventCategory ("Pause").SetEventAction ("Game Paused"));

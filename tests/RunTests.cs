@@ -170,6 +170,12 @@ public class RunTests
 			string moving = game.Do("wait 0.2");
 			Assert.DoesNotContain("stopped", moving);
 			Assert.Contains("lasers on", moving);
+			string pausedAgain = game.Do("click Pause", "click Continue", "click Pause", "wait 0.5");
+			Assert.Contains("stopped", pausedAgain);
+			Assert.DoesNotContain("lasers on", pausedAgain);
+			string movingAgain = game.Do("click Continue", "wait 0.4");
+			Assert.DoesNotContain("stopped", movingAgain);
+			Assert.Contains("lasers on", movingAgain);
 		}
 	}
 }
