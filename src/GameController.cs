@@ -495,8 +495,8 @@ public class GameController : MonoBehaviour {
 		} else {
 			PowerUpDrops.PowerHouse.LevelPass();
 			BeginLevel (currentLevel);
+			inTheGame = true;
 		}
-		inTheGame = true;
 	}
 
 	public void ReturnMainMenu(){

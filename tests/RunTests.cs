@@ -108,6 +108,8 @@ public class RunTests
 			Assert.DoesNotContain("Playfield", finished);
 			Assert.Equal(0, PlayerPrefs.GetInt("LeftOff"));
 			Assert.Equal(60, PlayerPrefs.GetInt("MaxUnlocked"));
+			Assert.DoesNotContain("LevelClearPanel", game.Do("wait 16"));
+			Assert.Equal(60, PlayerPrefs.GetInt("MaxUnlocked"));
 		}
 	}
 
