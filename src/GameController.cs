@@ -351,6 +351,14 @@ public class GameController : MonoBehaviour {
 
 	}
 
+	/// <summary>
+	/// Whether a brick is in the bricks count: a Ghost, SemiDestructible or Indestructible only once
+	/// it has been zapped.
+	/// </summary>
+	bool Counted(Collideable brick){
+		return brick.zapped || (brick.gameObject.GetComponent<Ghost> () == null && brick.gameObject.GetComponent<SemiDestructible> () == null && brick.gameObject.GetComponent<Indestructible> () == null);
+	}
+
 	public void ReScanBricks(){
 		Collideable col;
 		int count = 0;
@@ -660,12 +668,12 @@ public void SetOff(){
 								if(matris [i + 1, j] == null || matris [i + 1, j].gameObject.GetComponent<Explosive> () == null){
 									if(explosives[i+1, j] == null)
 									{
-										// A replaced brick leaves the count and the new explosive
-										// joins it, so a filled cell nets zero and an empty cell
-										// adds one.
+										// A replaced brick leaves the count if it was in it and the
+										// new explosive joins it, so a counted brick's cell nets
+										// zero and any other cell adds one.
 										if(matris[i+1,j]!=null){								
 											Destroy(matris[i+1,j].gameObject);
-											bricks--;
+											if(Counted (matris[i+1,j])) bricks--;
 										}
 										matris[i+1, j]=null;
 										explosives[i+1, j] = manager.CreatExp(i+1,j);
@@ -677,7 +685,7 @@ public void SetOff(){
 									{
 										if(matris[i-1,j]!=null){								
 											Destroy(matris[i-1,j].gameObject);
-											bricks--;
+											if(Counted (matris[i-1,j])) bricks--;
 										}
 										matris[i-1, j]=null;
 										explosives[i-1, j] = manager.CreatExp(i-1,j);
@@ -689,7 +697,7 @@ public void SetOff(){
 									{
 										if(matris[i,j+1]!=null){								
 											Destroy(matris[i,j+1].gameObject);
-											bricks--;
+											if(Counted (matris[i,j+1])) bricks--;
 										}
 										matris[i, j+1]=null;
 										explosives[i, j+1] = manager.CreatExp(i,j+1);
@@ -701,7 +709,7 @@ public void SetOff(){
 									{
 										if(matris[i,j-1]!=null){								
 											Destroy(matris[i,j-1].gameObject);
-											bricks--;
+											if(Counted (matris[i,j-1])) bricks--;
 										}
 										matris[i, j-1]=null;
 										explosives[i, j-1] = manager.CreatExp(i,j-1);
@@ -720,7 +728,7 @@ public void SetOff(){
 				{
 					if(matris[1,0]!=null){								
 						Destroy(matris[1,0].gameObject);
-						bricks--;
+						if(Counted (matris[1,0])) bricks--;
 					}
 					matris[1, 0]=null;
 					explosives[1, 0] = manager.CreatExp(1,0);
@@ -732,7 +740,7 @@ public void SetOff(){
 				{
 					if(matris[0,1]!=null){								
 						Destroy(matris[0,1].gameObject);
-						bricks--;
+						if(Counted (matris[0,1])) bricks--;
 					}
 					matris[0, 1]=null;
 					explosives[0, 1] = manager.CreatExp(0,1);
@@ -748,7 +756,7 @@ public void SetOff(){
 				{
 					if(matris[1,17]!=null){								
 						Destroy(matris[1,17].gameObject);
-						bricks--;
+						if(Counted (matris[1,17])) bricks--;
 					}
 					matris[1, 17]=null;
 					explosives[1, 17] = manager.CreatExp(1,17);
@@ -760,7 +768,7 @@ public void SetOff(){
 				{
 					if(matris[0,16]!=null){								
 						Destroy(matris[0,16].gameObject);
-						bricks--;
+						if(Counted (matris[0,16])) bricks--;
 					}
 					matris[0, 16]=null;
 					explosives[0, 16] = manager.CreatExp(0,16);
@@ -777,7 +785,7 @@ public void SetOff(){
 				{
 					if(matris[16,0]!=null){								
 						Destroy(matris[16,0].gameObject);
-						bricks--;
+						if(Counted (matris[16,0])) bricks--;
 					}
 					matris[16, 0]=null;
 					explosives[16, 0] = manager.CreatExp(16,0);
@@ -789,7 +797,7 @@ public void SetOff(){
 				{
 					if(matris[17,1]!=null){								
 						Destroy(matris[17,1].gameObject);
-						bricks--;
+						if(Counted (matris[17,1])) bricks--;
 					}
 					matris[17, 1]=null;
 					explosives[17, 1] = manager.CreatExp(17,1);
@@ -806,7 +814,7 @@ public void SetOff(){
 				{
 					if(matris[16,17]!=null){								
 						Destroy(matris[16,17].gameObject);
-						bricks--;
+						if(Counted (matris[16,17])) bricks--;
 					}
 					matris[16, 17]=null;
 					explosives[16, 17] = manager.CreatExp(16,17);
@@ -818,7 +826,7 @@ public void SetOff(){
 				{
 					if(matris[17,16]!=null){								
 						Destroy(matris[17,16].gameObject);
-						bricks--;
+						if(Counted (matris[17,16])) bricks--;
 					}
 					matris[17, 16]=null;
 					explosives[17, 16] = manager.CreatExp(17,16);

@@ -179,6 +179,9 @@ public class PlayTests
 		using (Game game = new Game()) {
 			game.Play(20);
 			game.Controller.MultiplyExp();
+			int counted = game.Controller.bricks;
+			game.Controller.ReScanBricks();
+			Assert.Equal(game.Controller.bricks, counted);
 			game.Do("wait 0.02");
 			foreach (int[] cell in new int[][] { new int[] { 4, 5 }, new int[] { 6, 5 }, new int[] { 5, 4 }, new int[] { 5, 6 } })
 				Assert.IsType<Explosive>(game.At(cell[0], cell[1]));
