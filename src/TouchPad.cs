@@ -56,8 +56,12 @@ public class TouchPad : MonoBehaviour, IPointerDownHandler, IDragHandler, IPoint
 		}
 	}
 
+	/// <summary>
+	/// A step is read once, so a finger held still after a drag moves nothing.
+	/// </summary>
 	public Vector2 GetDirection () {
 		this.smoothDirection = this.direction;
+		this.direction = Vector2.zero;
 		return this.smoothDirection;
 	}
 }

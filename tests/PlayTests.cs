@@ -22,6 +22,8 @@ public class PlayTests
 			float x = game.Paddle.transform.position.x;
 			Assert.True(x > 0);
 			Assert.Equal(x, game.Ball.transform.position.x);
+			game.Do("wait 0.5");
+			Assert.Equal(x, game.Paddle.transform.position.x);
 			game.Do("release");
 			Assert.True(game.Ball.getVectors().y > 0);
 			string played = game.Do("wait 2");
