@@ -81,9 +81,9 @@ public class AdHandler : MonoBehaviour {
 	public void ExitGame(){
 		int rand = UnityEngine.Random.Range (0, 100);
 
-		// rand is 0 to 99, so this always shows on the first exit; afterwards the game quits
-		// directly.
-		if (rand < 100 && exit==false) {
+		// rand is 0 to 99, so this always shows on the first exit when an ad is loaded; otherwise
+		// the game quits directly.
+		if (rand < 100 && exit==false && interstitial.IsLoaded ()) {
 			LastInterstitialtype = 3;
 			exit = true;
 			ShowInterstitial ();

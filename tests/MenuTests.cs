@@ -198,6 +198,13 @@ public class MenuTests
 			string screen = Game.Printed(false, () => game.Do("key escape"));
 			Assert.Contains("[interstitial ad interstitial-unit shown and closed]", screen);
 			Assert.True(Engine.QuitRequested);
+			game.Start();
+			AdHandler ads = game.player.scene.ads;
+			ads.InstantiateAdmobFields();
+			for (int level = 1; Game.Printed(false, () => ads.NextLevel(level)).Length == 0; level++) {
+			}
+			Assert.DoesNotContain("[interstitial", Game.Printed(false, () => game.Do("key escape")));
+			Assert.True(Engine.QuitRequested);
 		}
 	}
 
