@@ -76,13 +76,14 @@ public class PaddleCollider : MonoBehaviour {
 
 
 			// Keeps each velocity component at least 1 so the ball never moves purely horizontally
-			// or vertically; speeds under 1 would give NaN.
+			// or vertically, and x on the side of the paddle that the ball landed on; speeds under 1
+			// would give NaN.
 			if (Mathf.Abs (x) < 1) {
-				x = Mathf.Sqrt (Mathf.Pow (x, 2) + 1);
+				x = (contactX < 0 ? -1 : 1) * Mathf.Sqrt (Mathf.Pow (x, 2) + 1);
 				y = Mathf.Sqrt (Mathf.Pow (y, 2) - 1);
 			}
 			if (Mathf.Abs (y) < 1) {
-				x = Mathf.Sqrt (Mathf.Pow (x, 2) - 1);
+				x = (contactX < 0 ? -1 : 1) * Mathf.Sqrt (Mathf.Pow (x, 2) - 1);
 				y = Mathf.Sqrt (Mathf.Pow (y, 2) + 1);
 			}
 

@@ -67,6 +67,10 @@ public class PlayTests
 					Near(10 * Mathf.Sin(degrees[i] * Mathf.Deg2Rad), direction.y);
 				}
 			}
+			game.Throw(new Vector3(-0.1f, -13.5f, 0), 0, -10);
+			game.Do("wait 0.1");
+			// Just left of the centre, the nudge keeps the ball going left.
+			Near(-1.14f, game.Ball.getVectors().x);
 			Assert.NotEqual(0, game.Ball.speed);
 		}
 	}
