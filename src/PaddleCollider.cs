@@ -28,7 +28,7 @@ public class PaddleCollider : MonoBehaviour {
 		if (otherTag == "Ball") {
 			/* get size of paddle */
 			Vector2 scale = transform.localScale;
-			Vector2 size = paddleBox.size;
+			Vector2 size = new Vector2 (paddleBox.size.x * scale.x, paddleBox.size.y * scale.y);
 
 			/* Get ball info */
 			GameObject ball = other.gameObject;

@@ -71,6 +71,11 @@ public class PlayTests
 			game.Do("wait 0.1");
 			// Just left of the centre, the nudge keeps the ball going left.
 			Near(-1.14f, game.Ball.getVectors().x);
+			// A halved paddle gives the same angle at the same share of its width.
+			game.Catch(3);
+			game.Throw(new Vector3(0.6071f, -13.5f, 0), 0, -10);
+			game.Do("wait 0.1");
+			Near(10 * Mathf.Cos(52.5f * Mathf.Deg2Rad), game.Ball.getVectors().x);
 			Assert.NotEqual(0, game.Ball.speed);
 		}
 	}
