@@ -920,7 +920,7 @@ public void FallBricks(){
 					} else if (Mathf.Abs (y) < 1) {
 						float holder = Mathf.Sqrt (Mathf.Pow (x, 2) - 1.5f);
 						float holder2 = (Mathf.Sqrt (Mathf.Pow (y, 2) + 1.5f));
-						newBallControl [i].ChangeDirection (holder, holder2);
+						newBallControl [i].ChangeDirection (x < 0 ? -holder : holder, y < 0 ? -holder2 : holder2);
 					} else {
 						newBallControl [i].ChangeDirection (x, y);
 					}

@@ -88,6 +88,11 @@ public class PowerUpTests
 			Assert.Equal(2, GameObject.FindGameObjectsWithTag("Ball").Length);
 			game.Catch(13);
 			Assert.Equal(16, GameObject.FindGameObjectsWithTag("Ball").Length);
+			game.Play(1);
+			game.Ball.ChangeDirection(0f, 10f);
+			game.Controller.SplitEight();
+			// The copy turned to the left keeps going left.
+			Assert.Contains(GameObject.FindGameObjectsWithTag("Ball"), b => b.GetComponent<BallControl>().getVectors().x < -9);
 		}
 	}
 
