@@ -139,13 +139,13 @@ public class GemVideoFetcher : MonoBehaviour {
 
 		int RemainingTimeStamp;
 		if (Timestamp >= DesignatedTimeStamp) {
-			// Counts down 8 hours (28800 s) from the cycle start time of day; starting at 10:00,
-			// at 12:00 it shows 6h 0m.
-			RemainingTimeStamp = 28800 - (Timestamp - DesignatedTimeStamp);
+			// Counts down a day (86400 s) from the cycle start time of day, when LookForVideo starts
+			// a new cycle; starting at 10:00, at 12:00 it shows 22h 0m.
+			RemainingTimeStamp = 86400 - (Timestamp - DesignatedTimeStamp);
 		} else {
-			// The clock has wrapped past midnight relative to the cycle start, so an offset of
-			// 57600 s is applied.
-			RemainingTimeStamp = DesignatedTimeStamp - Timestamp - 57600;
+			// The clock has wrapped past midnight relative to the cycle start, so the cycle ends
+			// at the start time of day today.
+			RemainingTimeStamp = DesignatedTimeStamp - Timestamp;
 		}
 		if (RemainingTimeStamp > 0) {
 			int minutes = (int)(RemainingTimeStamp % 3600f / 60f);

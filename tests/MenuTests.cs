@@ -170,7 +170,7 @@ public class MenuTests
 			gems = game.Controller.GetGems();
 			string refused = game.Do("click Gem Video", "wait 1");
 			Assert.Equal(gems, game.Controller.GetGems());
-			Assert.Matches("Gem Video: [78]h [0-9]+m", refused);
+			Assert.Matches("Gem Video: 2[34]h [0-9]+m", refused);
 			Assert.Contains("[Gem Video (video unavailable)]", refused);
 		}
 	}
@@ -187,6 +187,12 @@ public class MenuTests
 			game.Start();
 			Chartboost.noFill = true;
 			Assert.Contains("[Gem Video (video available, dimmed)]", game.Do("click Gem Video"));
+			DateTime started = DateTime.UtcNow.AddSeconds(-28860);
+			game.Saved("CycleWatched", 3, "CycleDay", started.Year * 365 + started.DayOfYear, "CycleTime", started.Hour * 3600 + started.Minute * 60 + started.Second);
+			game.Start();
+			string refused = game.Do("click Gem Video", "wait 1");
+			Assert.Matches("Gem Video: 15h 5[89]m", refused);
+			Assert.Contains("[Gem Video (video unavailable)]", refused);
 		}
 	}
 
