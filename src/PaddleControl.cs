@@ -89,6 +89,19 @@ public class PaddleControl : MonoBehaviour {
 		Debug.Log ("resized");
 	}	
 
+	/// <summary>
+	/// A touch phase lasts one rendered frame, which may run no physics step, so a lift that
+	/// FixedUpdate did not see still releases the held balls here.
+	/// </summary>
+	void Update () {
+		if (!start && !pause && Input.touchCount >= 1 && Input.touches [0].phase == TouchPhase.Ended) {
+			foreach (BallControl ball in balls) {
+				ball.speed = ball.getOldSpeed();
+			}
+			balls.Clear ();
+		}
+	}
+
 	void FixedUpdate () {
 		fireTime += Time.fixedDeltaTime;
 		if (!start && !pause) {
