@@ -55,13 +55,14 @@ public abstract class Collideable : MonoBehaviour {
 			col.radius = spr.sprite.bounds.size.x/2.0f;
 		}
 
-		// define the collider corner's position
-		lowerEdge = transform.position.y - tempC.bounds.size.y/2.0f;
+		// define the collider corner's position, from the box or, on a ball, the circle
+		Bounds bounds = GetComponent<Collider2D> ().bounds;
+		lowerEdge = transform.position.y - bounds.size.y/2.0f;
 		// bounds is in world space, so scale is included. A center y of 2.0 and a height of 0.4
 		// give lower 1.8 and upper 2.2.
-		upperEdge = transform.position.y + tempC.bounds.size.y/2.0f;
-		leftEdge = transform.position.x - tempC.bounds.size.x/2.0f;
-		rightEdge = transform.position.x + tempC.bounds.size.x/2.0f;
+		upperEdge = transform.position.y + bounds.size.y/2.0f;
+		leftEdge = transform.position.x - bounds.size.x/2.0f;
+		rightEdge = transform.position.x + bounds.size.x/2.0f;
 
 		// sets the zapped property
 		zapped = false;

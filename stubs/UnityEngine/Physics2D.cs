@@ -13,6 +13,8 @@ namespace UnityEngine
 
 		internal Vector2 Center { get { return transform.position; } }
 
+		public abstract Bounds bounds { get; }
+
 		internal abstract bool Overlaps(Vector2 center, float radius);
 
 		internal abstract bool Overlaps(Collider2D other);
@@ -22,7 +24,7 @@ namespace UnityEngine
 	{
 		public Vector2 size { get; set; } = Vector2.one;
 
-		public Bounds bounds {
+		public override Bounds bounds {
 			get {
 				Vector3 scale = transform.lossyScale;
 				return new Bounds(transform.position, new Vector3(System.Math.Abs(size.x * scale.x), System.Math.Abs(size.y * scale.y), 0));
@@ -55,6 +57,10 @@ namespace UnityEngine
 
 		internal float WorldRadius {
 			get { Vector3 s = transform.lossyScale; return radius * System.Math.Max(System.Math.Abs(s.x), System.Math.Abs(s.y)); }
+		}
+
+		public override Bounds bounds {
+			get { return new Bounds(transform.position, new Vector3(2 * WorldRadius, 2 * WorldRadius, 0)); }
 		}
 
 		internal override bool Overlaps(Vector2 center, float r)
