@@ -128,9 +128,12 @@ public class GameController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Sets three lives: begin plus two moreLife calls keep the display in step with life.
+	/// Sets three lives, with both last-life offers open again: begin plus two moreLife calls keep the
+	/// display in step with life.
 	/// </summary>
 	public void NewGame(){
+		VideoWatched = false;
+		GemBoost = false;
 		life = 3;
 		lifeSys.begin ();
 		lifeSys.moreLife ();
@@ -167,7 +170,7 @@ public class GameController : MonoBehaviour {
 	/// <summary>
 	/// On the last life the player first gets the video offer, then the gem continue, and only then
 	/// game over. VideoWatched and GemBoost record which offers have been used and are cleared in
-	/// GameOver.
+	/// NewGame and GameOver.
 	/// </summary>
 	public void CheckLife(){
 		if (life == 0) {
