@@ -41,6 +41,7 @@ public class AdHandler : MonoBehaviour {
 		currentchapter = 0;
 		chance = 0;
 		totalInterShown = 0;
+		RearmInterstitial ();
 	}
 
 	public void NextLevel(int level){
@@ -75,6 +76,7 @@ public class AdHandler : MonoBehaviour {
 			LastInterstitialtype = 2;
 			exit = true;
 			ShowInterstitial ();
+			watchedInter = true;
 		}
 	}
 
