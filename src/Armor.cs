@@ -26,7 +26,7 @@ public class Armor : Collideable {
 				// A ball already handled this frame is ignored so one bounce does not double-hit.
 				if (!control.istouched) {
 					DJ.MasterSound.PlaySound (2);
-					collusionType = control.SearchColliders ();
+					collisionType = control.SearchColliders ();
 					control.istouched = true;
 					control.TouchType(-1);
 				} else {

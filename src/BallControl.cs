@@ -22,7 +22,7 @@ public class BallControl : MonoBehaviour {
 	private Vector2 movement;
 	private Rigidbody2D rb2D;
 
-	private int collusionCount,fireControl;
+	private int collisionCount,fireControl;
 	private float oldSpeed;
 	private float pauseSpeed;
 	private float sizeHalf;
@@ -34,7 +34,7 @@ public class BallControl : MonoBehaviour {
 		if (!newBall) {
 			vectorX = 0;
 			vectorY = -10;
-			collusionCount = 0;
+			collisionCount = 0;
 
 			//Save for speedBOOST
 			oldSpeed = speed;
@@ -95,11 +95,11 @@ public class BallControl : MonoBehaviour {
 	}
 
 	public void FastenPack(){
-		collusionCount++;
+		collisionCount++;
 		// Every 7th call adds 0.0625 to speed while speed is under 2.2; a stopped ball only bumps
 		// oldSpeed.
-		if (collusionCount == 7) {
-			collusionCount = 0;
+		if (collisionCount == 7) {
+			collisionCount = 0;
 			if (speed < 2.2f) {
 				oldSpeed += 0.0625f;
 				if (speed != 0){
@@ -150,7 +150,7 @@ public class BallControl : MonoBehaviour {
 		gameObject.GetComponentInChildren<SpriteRenderer> ().sprite = fireSprite;
 	}
 
-	void CollusionAction(Collideable first, Collideable second){
+	void CollisionAction(Collideable first, Collideable second){
 		
 		if (second == null) {
 			if (!fireBall) {
@@ -202,7 +202,7 @@ public class BallControl : MonoBehaviour {
 		if (BrickCollider.Count == 1) {
 			
 			BrickCollider [0].GetComponent<Collideable>().Deflection (this.gameObject, vector);
-			CollusionAction (BrickCollider [0],null);
+			CollisionAction (BrickCollider [0],null);
 			return 1;
 		}
 		if (BrickCollider.Count == 2) {
@@ -211,36 +211,36 @@ public class BallControl : MonoBehaviour {
 			// approach side takes the hit.
 			if (v1.x == v2.x && v1.y > v2.y) {
 				if (vector.y > 0f) {
-					CollusionAction (BrickCollider [1],null);
+					CollisionAction (BrickCollider [1],null);
 				} else {
-					CollusionAction (BrickCollider [0],null);
+					CollisionAction (BrickCollider [0],null);
 				}
 				ChangeDirection (-1, 1);
 			} else if (v1.x == v2.x && v1.y < v2.y) {
 				if (vector.y > 0f) {
-					CollusionAction (BrickCollider [0],null);
+					CollisionAction (BrickCollider [0],null);
 				} else {
-					CollusionAction (BrickCollider [1],null);
+					CollisionAction (BrickCollider [1],null);
 				}
 				ChangeDirection (-1, 1);
 			} else if (v1.y == v2.y && v1.x > v2.x) {
 				if (vector.x > 0f) {
-					CollusionAction (BrickCollider [1],null);
+					CollisionAction (BrickCollider [1],null);
 				} else {
-					CollusionAction (BrickCollider [0],null);
+					CollisionAction (BrickCollider [0],null);
 				}
 				ChangeDirection (1, -1);
 			} else if (v1.y == v2.y && v1.x < v2.x) {
 				if (vector.x > 0f) {
-					CollusionAction (BrickCollider [0],null);
+					CollisionAction (BrickCollider [0],null);
 				} else {
-					CollusionAction (BrickCollider [1],null);
+					CollisionAction (BrickCollider [1],null);
 				}
 				ChangeDirection (1, -1);
 			} else {
 				// Diagonal pair means a corner hit: both axes flip and both bricks are hit.
 				ChangeDirection (-1, -1);
-				CollusionAction (BrickCollider [1], BrickCollider [0]);
+				CollisionAction (BrickCollider [1], BrickCollider [0]);
 			}
 			return 2;
 		}
@@ -253,14 +253,14 @@ public class BallControl : MonoBehaviour {
 			ChangeDirection (-1, -1);
 			// In an L of three bricks the corner brick is spared and the two end bricks are hit.
 			if ((v2.x == v1.x && v2.y == v3.y) || (v2.y == v1.y && v2.x == v3.x)) {
-				CollusionAction (BrickCollider[2], BrickCollider[0]);
+				CollisionAction (BrickCollider[2], BrickCollider[0]);
 			} else if ((v1.x == v2.x && v1.y == v3.y) || (v1.y == v2.y && v1.x == v3.x)) {
-				CollusionAction (BrickCollider[1], BrickCollider[2]);
+				CollisionAction (BrickCollider[1], BrickCollider[2]);
 			}else
-				CollusionAction (BrickCollider[1], BrickCollider [0]);
+				CollisionAction (BrickCollider[1], BrickCollider [0]);
 			return 3;
 		}
-		Debug.Log ("Collusion brick count more than 3!!");
+		Debug.Log ("Collision brick count more than 3!!");
 		return 4;
 	}
 

@@ -24,7 +24,7 @@ public class Brick : Collideable{
 					DJ.MasterSound.PlaySound (1);
 					// SearchColliders does the bounce and damage for every brick touched,
 					// including this one.
-					collusionType = control.SearchColliders ();
+					collisionType = control.SearchColliders ();
 					control.istouched = true;
 					control.TouchType(-1);
 				} else {

@@ -27,7 +27,7 @@ public abstract class Collideable : MonoBehaviour {
 	// power up properties
 	public bool zapped;
 	// type of brick hit corner
-	protected int collusionType;
+	protected int collisionType;
 
 	// methods to be overriden in each class
 	public abstract void Hit(int damage);

@@ -83,7 +83,7 @@ public class Explosive : Collideable
 				if(!ball.istouched)
 				{
 					// check how many colliders were touched
-					collusionType = ball.SearchColliders();
+					collisionType = ball.SearchColliders();
 					
 					// sets this one as touched
 					ball.istouched = true;

@@ -53,7 +53,7 @@ public class Ghost : Collideable {
 					//collider sound
 					DJ.MasterSound.PlaySound(1);
 					// check how many colliders were touched
-					collusionType = ball.SearchColliders();
+					collisionType = ball.SearchColliders();
 					
 					// sets this one as touched
 					ball.istouched = true;

@@ -53,7 +53,7 @@ public class Indestructible : Collideable {
 					//collider sound
 					DJ.MasterSound.PlaySound(3);
 					// check how many colliders were touched
-					collusionType = ball.SearchColliders();
+					collisionType = ball.SearchColliders();
 					
 					// sets this one as touched
 					ball.istouched = true;

@@ -60,7 +60,7 @@ public class SemiDestructible : Collideable {
 					DJ.MasterSound.PlaySound(3);
 
 					// check how many colliders were touched
-					collusionType = ball.SearchColliders();
+					collisionType = ball.SearchColliders();
 					
 					// sets this one as touched
 					ball.istouched = true;
