@@ -94,7 +94,7 @@ public class AdHandler : MonoBehaviour {
 		}
 	}
 
-	void HandleOnAdOpened(object sender, EventArgs args){
+	void HandleOnAdLoaded(object sender, EventArgs args){
 	}
 
 	/// <summary>
@@ -128,13 +128,10 @@ public class AdHandler : MonoBehaviour {
 	/// </summary>
 	void RequestInterstitial()
 	{
-		string adUnitId;
-		adUnitId = AdmobId;
-
 		// Initialize an InterstitialAd.
-		this.interstitial = new InterstitialAd(adUnitId);
+		this.interstitial = new InterstitialAd(AdmobId);
 		// Called when an ad is loaded.
-		this.interstitial.OnAdLoaded += HandleOnAdOpened;
+		this.interstitial.OnAdLoaded += HandleOnAdLoaded;
 		// Called when the ad is closed.
 		this.interstitial.OnAdClosed += HandleOnAdReturned;
 		// Called when the ad click caused the user to leave the application.
@@ -167,7 +164,7 @@ public class AdHandler : MonoBehaviour {
 	public void RearmInterstitial(){
 		if (watchedInter) {
 			interstitial.Destroy ();
-			this.interstitial.OnAdLoaded -= HandleOnAdOpened;
+			this.interstitial.OnAdLoaded -= HandleOnAdLoaded;
 			// Called when the ad is closed.
 			this.interstitial.OnAdClosed -= HandleOnAdReturned;
 			// Called when the ad click caused the user to leave the application.
