@@ -80,12 +80,12 @@ public class BoardManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// PosX is the row and PosY the column, the same order as AddBrick(j, i).
+	/// Takes the row and then the column, the same order as AddBrick(j, i).
 	/// </summary>
-	public Explosive CreatExp(int PosX, int PosY){
+	public Explosive CreatExp(int row, int column){
 		float shiftX = 4.5f, shiftY = -1;
 		// Index 21 of bricks is used as the bomb prefab.
-		GameObject BombHolder = Instantiate (preFabs.bricks [21], new Vector3 (-25.5f + (PosY * 2.5f) + shiftX, 16.5f + (PosX * -1) + shiftY, 0), Quaternion.identity, newLevel.transform);
+		GameObject BombHolder = Instantiate (preFabs.bricks [21], new Vector3 (-25.5f + (column * 2.5f) + shiftX, 16.5f + (row * -1) + shiftY, 0), Quaternion.identity, newLevel.transform);
 		Debug.Log ("Bomb Created");
 		return BombHolder.GetComponent<Explosive> ();
 	}
