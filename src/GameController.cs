@@ -333,9 +333,9 @@ public class GameController : MonoBehaviour {
 	/// Losing the last ball costs a life, except while a level is loading.
 	/// </summary>
 	public void DestroyBall(BallControl ball){
-		bool lul = balls.Remove (ball);
+		bool removed = balls.Remove (ball);
 		PowerUpDrops.PowerHouse.ballRearrange (balls.Count);
-		Debug.Log ("Removed? " + lul);
+		Debug.Log ("Removed? " + removed);
 		if (balls.Count == 0 && !levelLoading) {
 			Debug.Log("All balls destroyed life down called");
 			LifeDown(false);
@@ -633,8 +633,8 @@ public class GameController : MonoBehaviour {
 		for (int i = 0; i < 18; i++) {
 			for (int j=0; j<18; j++) {
 				if (matris [i, j] != null) {
-						int inced = matris [i, j].Zap ();
-						if (inced == 1) {
+						int counted = matris [i, j].Zap ();
+						if (counted == 1) {
 								bricks++;
 						}
 				}
@@ -1136,11 +1136,11 @@ public void FallBricks(){
 			ResetWeekly();
 		}
 		DateTime now = DateTime.UtcNow;
-		int test = now.Year* 365 + now.DayOfYear;
-		if (test - daily >=1) {
+		int today = now.Year* 365 + now.DayOfYear;
+		if (today - daily >=1) {
 			ResetDaily();
 		}
-		if (test - weekly >=7) {
+		if (today - weekly >=7) {
 			ResetWeekly();
 		}
 	}

@@ -47,13 +47,13 @@ public class LevelRenamer : MonoBehaviour {
 		// 20 levels per panel; panel 2 with image 5 gives level 25.
 		int absoluteLevel = 20 * (panelid - 1) + imageid;
 		levelText.text = "Level " + absoluteLevel;
-		var len = GameController.ControlStation.LastFinishedLevel ();
+		var lastLevel = GameController.ControlStation.LastFinishedLevel ();
 
 		// The level right after the last finished one is always playable.
-		if ((len + 1) == absoluteLevel) {
+		if ((lastLevel + 1) == absoluteLevel) {
 			levelPlay.text = "Play";
 			GreyForeGround.SetActive (false);
-		} else if (absoluteLevel % 20 == 1 && (int)(absoluteLevel / 20f + 1f) != (int)(len / 20f + 1f)) {
+		} else if (absoluteLevel % 20 == 1 && (int)(absoluteLevel / 20f + 1f) != (int)(lastLevel / 20f + 1f)) {
 			levelPlay.text = "Play";
 			GreyForeGround.SetActive (false);
 		} else {
@@ -85,12 +85,12 @@ public class LevelRenamer : MonoBehaviour {
 		int panelid = int.Parse (panelstr.Substring (panelstr.IndexOf (" ")));
 		int imageid = int.Parse (this.gameObject.name.Substring (this.gameObject.name.IndexOf (" ") + 1));
 		int absoluteLevel = 20 * (panelid - 1) + imageid;
-		var len = GameController.ControlStation.LastFinishedLevel ();
+		var lastLevel = GameController.ControlStation.LastFinishedLevel ();
 
-		if ((len + 1) == absoluteLevel) {
+		if ((lastLevel + 1) == absoluteLevel) {
 			levelPlay.text = "Play";
 			GreyForeGround.SetActive (false);
-		} else if (absoluteLevel % 20 == 1 && (int)(absoluteLevel / 20f + 1f) != (int)(len / 20f + 1f)) {
+		} else if (absoluteLevel % 20 == 1 && (int)(absoluteLevel / 20f + 1f) != (int)(lastLevel / 20f + 1f)) {
 			levelPlay.text = "Play";
 			GreyForeGround.SetActive (false);
 		} else {

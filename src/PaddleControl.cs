@@ -21,7 +21,7 @@ public class PaddleControl : MonoBehaviour {
 	private SpriteRenderer spriteRend;
 
 	private List<BallControl> balls;
-	private Transform LeftGunPositin;
+	private Transform LeftGunPosition;
 	private Transform RightGunPosition;
 
 	void Start () {
@@ -43,7 +43,7 @@ public class PaddleControl : MonoBehaviour {
 		halfBorder = northBorder.transform.lossyScale.x;				//final improvement for paddle clamp
 		rb2D = GetComponent<Rigidbody2D> ();
 		balls = new List<BallControl> ();
-		LeftGunPositin = this.transform.FindChild ("LazerLeftSpawn").transform;
+		LeftGunPosition = this.transform.FindChild ("LazerLeftSpawn").transform;
 		RightGunPosition = this.transform.FindChild ("LazerRightSpawn").transform;
 	}
 
@@ -111,7 +111,7 @@ public class PaddleControl : MonoBehaviour {
 			// firing skips touch input for that step.
 			if (lazer && fireTime >= fireRate && balls.Count == 0) {
 				fireTime = 0;
-				GameObject.Instantiate (bolt, LeftGunPositin.position, Quaternion.identity);
+				GameObject.Instantiate (bolt, LeftGunPosition.position, Quaternion.identity);
 				GameObject.Instantiate (bolt, RightGunPosition.position, Quaternion.identity);
 
 				audioS.clip = lazerClip;
