@@ -184,7 +184,7 @@ public class BallControl : MonoBehaviour {
 	}
 
 	public int SearchColliders(){
-		Collider2D[] CollisionsFound = Physics2D.OverlapCircleAll (new Vector2 (transform.position.x, transform.position.y), gameObject.GetComponent<CircleCollider2D>().radius * 1);
+		Collider2D[] CollisionsFound = Physics2D.OverlapCircleAll (new Vector2 (transform.position.x, transform.position.y), gameObject.GetComponent<CircleCollider2D>().radius);
 		List<Collideable> BrickCollider = new List<Collideable>();
 		Vector2 vector = gameObject.GetComponent<Rigidbody2D> ().velocity;
 
@@ -201,7 +201,7 @@ public class BallControl : MonoBehaviour {
 		}
 		if (BrickCollider.Count == 1) {
 			
-			BrickCollider [0].GetComponent<Collideable>().Deflection (this.gameObject, vector);
+			BrickCollider [0].Deflection (this.gameObject, vector);
 			CollisionAction (BrickCollider [0],null);
 			return 1;
 		}
@@ -265,7 +265,7 @@ public class BallControl : MonoBehaviour {
 	}
 
 	public int SearchWalled(){
-		Collider2D[] CollisionsFound = Physics2D.OverlapCircleAll (new Vector2 (transform.position.x, transform.position.y), gameObject.GetComponent<CircleCollider2D>().radius * 1);
+		Collider2D[] CollisionsFound = Physics2D.OverlapCircleAll (new Vector2 (transform.position.x, transform.position.y), gameObject.GetComponent<CircleCollider2D>().radius);
 		bool top = false, paddle = false,nBorder = false;
 		Vector2 temp = gameObject.GetComponent<Rigidbody2D> ().velocity;
 		foreach (Collider2D item in CollisionsFound) {

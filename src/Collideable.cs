@@ -45,7 +45,7 @@ public abstract class Collideable : MonoBehaviour {
 		if (this.tag ==  "Brick" || this.tag == "Paddle" ) {
 			// Shrinks the collider against the sprite by a fixed factor per axis. A sprite 1.0 by
 			// 0.5 gives a collider about 0.971 by 0.441, in local units before scaling.
-			tempC.size = new Vector2(spr.sprite.bounds.size.x*0.9714286f, spr.sprite.bounds.size.y*0.88235295f);
+			tempC.size = new Vector2(spr.sprite.bounds.size.x*(102.0f / 105.0f), spr.sprite.bounds.size.y*(15.0f / 17.0f));
 		} else if (this.tag == "Ball") // if it is a ball defines the collider radius
 		{
 			// gets the circle collider

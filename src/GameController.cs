@@ -400,7 +400,7 @@ public class GameController : MonoBehaviour {
 	/// stops once the value reaches 39.
 	/// </summary>
 	public void AddMultp(){
-		if(scoreMultiplier<39) scoreMultiplier += 1f / (float)balls.Count;
+		if(scoreMultiplier<39) scoreMultiplier += 1f / balls.Count;
 	}
 
 	public void ClearBalls(){
@@ -602,9 +602,7 @@ public class GameController : MonoBehaviour {
 	public void ShrinkBalls(){
 		foreach(BallControl bc in balls){
 			if (bc != null) {
-				Vector3 temp;
-
-				temp = bc.gameObject.transform.localScale;
+				Vector3 temp = bc.gameObject.transform.localScale;
 				temp.x = 0.4f;
 				temp.y = 0.4f;
 				bc.gameObject.transform.localScale = temp;
@@ -615,9 +613,7 @@ public class GameController : MonoBehaviour {
 	public void ExtendBalls(){
 		foreach(BallControl bc in balls){
 			if (bc != null) {
-				Vector3 temp;
-
-				temp = bc.gameObject.transform.localScale;
+				Vector3 temp = bc.gameObject.transform.localScale;
 				temp.x = 0.8f;
 				temp.y = 0.8f;
 				bc.gameObject.transform.localScale = temp;
@@ -879,9 +875,8 @@ public void FallBricks(){
 		BallControl[] balls2 = balls.ToArray ();
 		for (int i = 0; i < balls2.Length; i++) {
 			if (balls2 [i] != null) {
-				GameObject newBall = Instantiate (balls2 [i].gameObject, balls2 [i].transform.position, Quaternion.identity) as GameObject;
-				BallControl newBallControl;
-				newBallControl = newBall.GetComponent<BallControl> ();
+				GameObject newBall = Instantiate (balls2 [i].gameObject, balls2 [i].transform.position, Quaternion.identity);
+				BallControl newBallControl = newBall.GetComponent<BallControl> ();
 				Vector2 xy = balls2[i].getVectors();
 				newBallControl.NewBall ();
 				newBallControl.ChangeDirection (-1*xy.x, xy.y);
@@ -907,15 +902,15 @@ public void FallBricks(){
 			Vector2[] xy = new Vector2[7];
 			for (int i = 0; i < 7; i++) {
 				if (balls2 [index] != null) {
-					newBall [i] = Instantiate (balls2 [index].gameObject, balls2 [index].transform.position, Quaternion.identity) as GameObject;
+					newBall [i] = Instantiate (balls2 [index].gameObject, balls2 [index].transform.position, Quaternion.identity);
 					newBallControl [i] = newBall [i].GetComponent<BallControl> ();
 					if (i == 0) {
 						xy [i] = balls2 [index].getVectors ();
 					} else {
 						xy [i] = xy [i - 1];
 					}
-					float x = xy [i].x * Mathf.Cos ((45 / 180f) * 3.141592654f) - xy [i].y * Mathf.Sin ((45 / 180f) * 3.141592654f);
-					float y = xy [i].x * Mathf.Sin ((45 / 180f) * 3.141592654f) + xy [i].y * Mathf.Cos ((45 / 180f) * 3.141592654f);
+					float x = xy [i].x * Mathf.Cos (45 * Mathf.Deg2Rad) - xy [i].y * Mathf.Sin (45 * Mathf.Deg2Rad);
+					float y = xy [i].x * Mathf.Sin (45 * Mathf.Deg2Rad) + xy [i].y * Mathf.Cos (45 * Mathf.Deg2Rad);
 					if (Mathf.Abs (x) < 1) {
 						float holder = (Mathf.Sqrt (Mathf.Pow (x, 2) + 1.5f));
 						float holder2 = Mathf.Sqrt (Mathf.Pow (y, 2) - 1.5f);

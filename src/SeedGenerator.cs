@@ -22,7 +22,7 @@ public class SeedGenerator : MonoBehaviour
     void Start()
     {
         key = true;
-        matris = new byte[18, 18]; ;
+        matris = new byte[18, 18];
         bricks = new List<GameObject>();
         bf = new BinaryFormatter();
         data= new LevelData();
