@@ -43,8 +43,8 @@ public class PaddleControl : MonoBehaviour {
 		halfBorder = northBorder.transform.lossyScale.x;				//final improvement for paddle clamp
 		rb2D = GetComponent<Rigidbody2D> ();
 		balls = new List<BallControl> ();
-		LeftGunPosition = this.transform.FindChild ("LazerLeftSpawn").transform;
-		RightGunPosition = this.transform.FindChild ("LazerRightSpawn").transform;
+		LeftGunPosition = this.transform.FindChild ("LazerLeftSpawn");
+		RightGunPosition = this.transform.FindChild ("LazerRightSpawn");
 	}
 
 	/* we need the velocity of ball to fire projectile this frame */

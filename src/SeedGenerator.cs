@@ -59,13 +59,13 @@ public class SeedGenerator : MonoBehaviour
 
         foreach (GameObject g in bricks)
         {
-            Vector3 temp = g.transform.localPosition;
+            Vector3 position = g.transform.localPosition;
             // Column: an x of -25.5 is column 0, and each 2.5 units to the right adds one, so
             // -20.5 gives 2.
-            int _x = (int)((temp.x + 25.5f) / 2.5f);
+            int column = (int)((position.x + 25.5f) / 2.5f);
             // Row: a y of 16.5 is row 0, and each unit down adds one, so 10.5 gives 6.
-            int _y = (int)((temp.y - 16.5f) * -1);
-            matris[_x, _y] = g.GetComponent<BrickType>().type;
+            int row = (int)((position.y - 16.5f) * -1);
+            matris[column, row] = g.GetComponent<BrickType>().type;
             brickCount++;
         }
         // The same array is reused, so the next call overwrites this result.
