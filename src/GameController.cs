@@ -912,8 +912,6 @@ public void FallBricks(){
 					float x = xy [i].x * Mathf.Cos (45 * Mathf.Deg2Rad) - xy [i].y * Mathf.Sin (45 * Mathf.Deg2Rad);
 					float y = xy [i].x * Mathf.Sin (45 * Mathf.Deg2Rad) + xy [i].y * Mathf.Cos (45 * Mathf.Deg2Rad);
 					if (Mathf.Abs (x) < 1) {
-						float holder = (Mathf.Sqrt (Mathf.Pow (x, 2) + 1.5f));
-						float holder2 = Mathf.Sqrt (Mathf.Pow (y, 2) - 1.5f);
 						newBallControl [i].ChangeDirection (x, y);
 					} else if (Mathf.Abs (y) < 1) {
 						float holder = Mathf.Sqrt (Mathf.Pow (x, 2) - 1.5f);
