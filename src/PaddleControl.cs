@@ -15,7 +15,7 @@ public class PaddleControl : MonoBehaviour {
 	private Vector2 touchOrigin = -Vector2.one;
 	private bool immFire, lazer, start,pause;
 	private float fireRate, fireTime;
-	private float sizeHalf, originSizeHalf, screenWidth, halfBorder, smoother;
+	private float sizeHalf, originSizeHalf, screenWidth, borderWidth, smoother;
 
 	private Rigidbody2D rb2D;
 	private SpriteRenderer spriteRend;
@@ -40,7 +40,7 @@ public class PaddleControl : MonoBehaviour {
 		screenWidth = Screen.width;
 		northBorder = GameObject.FindGameObjectWithTag ("NBorder");
 		// The north border's world width sets the playfield range used by the clamp.
-		halfBorder = northBorder.transform.lossyScale.x;				//final improvement for paddle clamp
+		borderWidth = northBorder.transform.lossyScale.x;				//final improvement for paddle clamp
 		rb2D = GetComponent<Rigidbody2D> ();
 		balls = new List<BallControl> ();
 		LeftGunPosition = this.transform.FindChild ("LazerLeftSpawn");
@@ -137,8 +137,8 @@ public class PaddleControl : MonoBehaviour {
 			}
 
 			/* screen width to unity scaler */
-			leftRight = leftRight * halfBorder / screenWidth;
-			rb2D.position = new Vector2 (Mathf.Clamp (rb2D.position.x+leftRight, (-halfBorder/2)+sizeHalf, (halfBorder/2)-sizeHalf), rb2D.position.y);
+			leftRight = leftRight * borderWidth / screenWidth;
+			rb2D.position = new Vector2 (Mathf.Clamp (rb2D.position.x+leftRight, (-borderWidth/2)+sizeHalf, (borderWidth/2)-sizeHalf), rb2D.position.y);
 			if (balls.Count > 0) {
 				foreach (BallControl ballcontrol in balls) {
 					float contact = ballcontrol.GetContact ();
