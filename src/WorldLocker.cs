@@ -41,8 +41,8 @@ public class WorldLocker : MonoBehaviour{
 	/// Same unlock rule as Awake. A press on a locked world changes nothing.
 	/// </summary>
 	public void ButtonPressed(){
-		int maxLevelUnlocked = (int)((PlayerPrefs.GetInt("MaxUnlocked") / 20.0f) + 1);
-		if (worldNum <= maxLevelUnlocked) {
+		int maxWorldUnlocked = (int)((PlayerPrefs.GetInt("MaxUnlocked") / 20.0f) + 1);
+		if (worldNum <= maxWorldUnlocked) {
 			int i = ButtonPressActivatedItems.Length;
 			while (i > 0) {
 				i--;
